@@ -243,9 +243,16 @@ public class HighscoreManager : MonoBehaviour {
 		Print("UpdateHighscores - stars: " + saveName + "_" + starsScoreSavename + " = " + stars);
 		
 		
-		// Adds each level's values as loaded in Awake onto the totals already held.
+		// Totals are the sum of every level's values, this level's new ones included.
+		highScoreTotal = bestScoreTotal = starsTotal = 0;
 		foreach (Highscore score in highscoreList)
 		{
+			if (score.levelName == currentLevelName)
+			{
+				score.highScore = highScore;
+				score.bestScore = bestScore;
+				score.stars = stars;
+			}
 			highScoreTotal 	+= score.highScore;
 			bestScoreTotal 	+= score.bestScore;
 			starsTotal 		+= score.stars;	
