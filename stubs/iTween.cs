@@ -43,10 +43,7 @@ public class iTween : MonoBehaviour
 	public static void Stop (GameObject go)
 	{
 		foreach (iTween tween in go.components.OfType<iTween>())
-		{
-			tween.enabled = false;
-			Destroy(tween);
-		}
+			tween.End();
 	}
 
 	static void Run (GameObject go, float time, Action<float> step)
@@ -62,9 +59,13 @@ public class iTween : MonoBehaviour
 		float t = Math.Min(1, elapsed / duration);
 		step(t);
 		if (t >= 1)
-		{
-			enabled = false;
-			Destroy(this);
-		}
+			End();
+	}
+
+	// Runs no more, and is gone at the end of the frame
+	void End ()
+	{
+		enabled = false;
+		Destroy(this);
 	}
 }
