@@ -30,6 +30,10 @@ public class Game5_Block : MonoBehaviour
 	// Called when the GameObject collides with anything
 	private void OnCollisionEnter (Collision collision)
 	{
+		// A broken block has given its score and waits for its removal
+		if (hp <= 0)
+			return;
+		
 		// Damage based on impact velocity
 		if (collision.relativeVelocity.magnitude > 22f)
 		{		
