@@ -95,6 +95,8 @@ public class HighscoreManager : MonoBehaviour {
 		
 		// Create saveName for active level
 		saveName = playerName + "_" + currentLevelName;
+		// The level's saved best score, so UpdateHighscores writes it back and not zero
+		bestScore = PlayerPrefs.GetInt(saveName + "_" + bestScoreSavename);
 		
 		// Autosetup highscoreArray
 		// Just like we are assuming 3 levels to use, we are setting up the highscoreList as a 3 length array
@@ -233,8 +235,7 @@ public class HighscoreManager : MonoBehaviour {
 		
 		// Save highscores
 		PlayerPrefs.SetInt(saveName + "_" + highScoreSavename, highScore);
-		// bestScore is only set by AddBestScore, so this writes zero unless that ran earlier in
-		// this scene.
+		// bestScore is the saved one loaded in Awake, or what AddBestScore set.
 		PlayerPrefs.SetInt(saveName + "_" + bestScoreSavename, bestScore);
 		PlayerPrefs.SetInt(saveName + "_" + starsScoreSavename, stars);
 		
