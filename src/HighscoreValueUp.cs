@@ -19,19 +19,17 @@ public class HighscoreValueUp : MonoBehaviour {
 	public bool test;
 	
 	void Awake () {
-		// Awake runs before Start, so this reads the Inspector object, not the label object Start
-		// may swap in.
-		initialScale = new Vector3(scaleGameObject.transform.localScale.x, scaleGameObject.transform.localScale.y, scaleGameObject.transform.localScale.z);
-	}
-	
-	
-	void Start () {
 		// Scale GO
 		if(scaleGo == false)
 		{
 			scaleGameObject = scoreDisplay.gameObject;
 		}
-
+		
+		initialScale = new Vector3(scaleGameObject.transform.localScale.x, scaleGameObject.transform.localScale.y, scaleGameObject.transform.localScale.z);
+	}
+	
+	
+	void Start () {
 		scoreDisplay.text = defaultText + score;
 		
 		
@@ -84,10 +82,10 @@ public class HighscoreValueUp : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// iTween calls this by name every frame with the interpolated value.
+	/// iTween calls this by name every frame with the interpolated value, a float.
 	/// </summary>
-	void UpdateScoreDisplay (int newScore) {
-		scoreDisplay.text = defaultText + newScore;
+	void UpdateScoreDisplay (float newScore) {
+		scoreDisplay.text = defaultText + (int)newScore;
 	}
 	
 	

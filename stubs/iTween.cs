@@ -19,16 +19,12 @@ public class iTween : MonoBehaviour
 		return hash;
 	}
 
-	// Sends onUpdate to go each frame with the value going from "from" to "to", an int when both are
+	// Sends onUpdate to go each frame with the value going from "from" to "to", as a float
 	public static void ValueTo (GameObject go, Hashtable args)
 	{
-		bool ints = args["from"] is int && args["to"] is int;
-		double from = Convert.ToDouble(args["from"]), to = Convert.ToDouble(args["to"]);
+		float from = Convert.ToSingle(args["from"]), to = Convert.ToSingle(args["to"]);
 		string onUpdate = (string)args["onUpdate"];
-		Run(go, Convert.ToSingle(args["time"]), t => {
-			double value = t >= 1 ? to : from + (to - from) * t;
-			go.SendMessage(onUpdate, ints ? (object)(int)Math.Round(value) : (float)value);
-		});
+		Run(go, Convert.ToSingle(args["time"]), t => go.SendMessage(onUpdate, t >= 1 ? to : from + (to - from) * t));
 	}
 
 	// Sets go's scale to scale, then brings it back to the scale it had

@@ -81,6 +81,7 @@ public class JobTests
 		block.gameObject.SendMessage("OnCollisionEnter", Hit(6));
 		Assert.Same(block.tex[1], block.mesh.renderer.material.mainTexture);
 		block.gameObject.SendMessage("OnCollisionEnter", Hit(16));
+		block.gameObject.SendMessage("OnCollisionEnter", Hit(6));
 		Assert.Equal(50, player.score);
 		Assert.True(block.gameObject);
 		Frames(1);
@@ -120,12 +121,14 @@ public class JobTests
 		PlayerPrefs.SetInt("ann_Level02_bestscore", 90);
 		PlayerPrefs.SetInt("ann_Level02_stars", 2);
 		PlayerPrefs.SetInt("ann_highscore_total", 120);
+		PlayerPrefs.SetInt("ann_Level01_bestscore", 250);
 		Labels();
 		HighscoreManager manager = Manager("ann", "Level01");
 		Frames(1);
 		Assert.Equal(new[] { "120", "2", "90", "120" }, new[] { Text("ScoreLabel2"), Text("StarsScoreLabel2"), Text("BestScoreLabel2"), Text("HighScoreTotalLabel") });
 		Assert.Equal(new[] { true, true, false }, new[] { Star("2_1"), Star("2_2"), Star("2_3") });
 		manager.UpdateHighscores(300, 3);
+		Assert.Equal(250, PlayerPrefs.GetInt("ann_Level01_bestscore"));
 		manager.AddBestScore();
 		Assert.Equal(300, PlayerPrefs.GetInt("ann_Level01_highscore"));
 		Assert.Equal(3, PlayerPrefs.GetInt("ann_Level01_stars"));
@@ -274,7 +277,6 @@ public class JobTests
 	{
 		HighscoreValueUp counter = Add<HighscoreValueUp>("HighscoreValueUp");
 		counter.scoreDisplay = Add<UILabel>("ScoreDisplay");
-		counter.scaleGameObject = counter.scoreDisplay.gameObject;
 		counter.valueTime = 0.5f;
 		counter.scaleDuration = 1;
 		return counter;
