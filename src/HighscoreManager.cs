@@ -160,22 +160,22 @@ public class HighscoreManager : MonoBehaviour {
 				{
 					// Star objects are named like "Star1_2" (level 1, second star) and must exist
 					// whenever the score label does.
-					string starIdx = starGameObjectName+n+"_"+1;
-					UITexture star = GameObject.Find(starIdx).GetComponent<UITexture>();
+					string starName = starGameObjectName+n+"_"+1;
+					UITexture star = GameObject.Find(starName).GetComponent<UITexture>();
 					star.enabled = true;
 				}
 				
 				if (score.stars >= 2)
 				{
-					string starIdx = starGameObjectName+n+"_"+2;
-					UITexture star = GameObject.Find(starIdx).GetComponent<UITexture>();
+					string starName = starGameObjectName+n+"_"+2;
+					UITexture star = GameObject.Find(starName).GetComponent<UITexture>();
 					star.enabled = true;
 				}
 				
 				if (score.stars == 3)
 				{
-					string starIdx = starGameObjectName+n+"_"+3;
-					UITexture star = GameObject.Find(starIdx).GetComponent<UITexture>();
+					string starName = starGameObjectName+n+"_"+3;
+					UITexture star = GameObject.Find(starName).GetComponent<UITexture>();
 					star.enabled = true;
 				}
 				
