@@ -25,7 +25,7 @@ public class HighscoreValueUp : MonoBehaviour {
 			scaleGameObject = scoreDisplay.gameObject;
 		}
 		
-		initialScale = new Vector3(scaleGameObject.transform.localScale.x, scaleGameObject.transform.localScale.y, scaleGameObject.transform.localScale.z);
+		initialScale = scaleGameObject.transform.localScale;
 	}
 	
 	
